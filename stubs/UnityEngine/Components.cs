@@ -97,7 +97,7 @@ namespace UnityEngine
 		{
 			oHit = new RaycastHit();
 			float lNearest = float.MaxValue;
-			foreach (Collider lCollider in Host.Live().SelectMany(o => o.components).OfType<Collider>())
+			foreach (Collider lCollider in Host.Live<Collider>())
 			{
 				float lDistance = lCollider.bounds.Distance(iRay);
 				if (lDistance >= 0 && lDistance < lNearest) { lNearest = lDistance; oHit.collider = lCollider; oHit.point = iRay.origin + iRay.direction * lDistance; }
@@ -108,8 +108,8 @@ namespace UnityEngine
 		// Moves bodies by their velocity, then sends the enter messages of overlaps that start now.
 		internal static void Step(float iDeltaTime)
 		{
-			foreach (Rigidbody lBody in Host.Live().SelectMany(o => o.components).OfType<Rigidbody>()) { lBody.transform.position = lBody.transform.position + lBody.velocity * iDeltaTime; }
-			Collider[] lColliders = Host.Live().SelectMany(o => o.components).OfType<Collider>().ToArray();
+			foreach (Rigidbody lBody in Host.Live<Rigidbody>()) { lBody.transform.position = lBody.transform.position + lBody.velocity * iDeltaTime; }
+			Collider[] lColliders = Host.Live<Collider>().ToArray();
 			var lTouching = new HashSet<Tuple<Collider, Collider>>();
 			for (int i = 0; i < lColliders.Length; ++i)
 			{

@@ -52,7 +52,7 @@ namespace UnityEngine
 
 		public static Object FindObjectOfType(Type iType)
 		{
-			return Host.Live().SelectMany(o => o.components).FirstOrDefault(c => iType.IsInstanceOfType(c));
+			return Host.Live<Component>().FirstOrDefault(c => iType.IsInstanceOfType(c));
 		}
 	}
 
