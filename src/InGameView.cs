@@ -64,7 +64,7 @@ public class InGameView : BaseView {
 	/// <summary>
 	/// Hold-to-quit. A touch beginning on the button starts its clip, and stationary or moving
 	/// touches keep it held. With no holder the clip rewinds to 0 and the sound stops. Reaching the
-	/// clip's end leaves to the main menu. Returns the holding touch index, or -1.
+	/// clip's end leaves to the main menu. Returns the holding finger's ID, or -1.
 	/// </summary>
 	private int ProcessAppQuitButton()
 	{
@@ -79,7 +79,7 @@ public class InGameView : BaseView {
 				{
 					appQuitButton.GetComponent<Animation>().Play();
 					isPressed = true;					
-					activeFinger = index;
+					activeFinger = InputTouchWrapper.GetFingerID(index);
 					SharedFunctions.LogFlurryEvent("InGame_QuitStarted");
 				}				
 				
@@ -94,7 +94,7 @@ public class InGameView : BaseView {
 					if (tp == TouchPhase.Stationary ||
 							tp == TouchPhase.Moved) {
 						isPressed = true;					
-						activeFinger = index;							
+						activeFinger = InputTouchWrapper.GetFingerID(index);							
 					}
 				}
 			}

@@ -149,12 +149,12 @@ public class MainMenuView : BaseView
 				// rate times frame time, so at 60 fps a hold starts near 0.017 per frame.
 				float mod = roundsRate * Time.deltaTime + (Input.GetMouseButtonDown(0) ? 1.0f : 0.0f);
 				targetRounds += mod * (increaseButton.bounds.IntersectRay(ray) ? 1.0f : -1.0f);
-				// Kept within 1 to 99 so the ceiling shown and returned is always a whole number
-				// in that range.
+				// Kept within 1 to 99 so the nearest whole number shown and returned is always in
+				// that range.
 				targetRounds = Mathf.Clamp(targetRounds, 1.0f, 99.0f);
-				// Compare ceilings so the click sounds once per visible number change, not every
-				// frame while held.
-				if (ApplicationSettings.IsSoundsEnabled() && Mathf.CeilToInt(oldRounds) != Mathf.CeilToInt(targetRounds))
+				// Compare nearest whole numbers so the click sounds once per visible number change,
+				// not every frame while held.
+				if (ApplicationSettings.IsSoundsEnabled() && Mathf.RoundToInt(oldRounds) != Mathf.RoundToInt(targetRounds))
 				{
 			       	SharedFunctions.PlayOneShot(mainController.GetComponent<AudioSource>(), clickSound, 1.0f);
 				}
@@ -167,15 +167,15 @@ public class MainMenuView : BaseView
     	// The rounds label is drawn only in idle, keeping it off screen while the menu animates.
     	if (mainMenu.GetComponent<Animation>().IsPlaying("idle"))
     	{
-			roundsLabel.OnGUI(guiCamera, Mathf.CeilToInt(targetRounds).ToString());
+			roundsLabel.OnGUI(guiCamera, Mathf.RoundToInt(targetRounds).ToString());
 		}
     }
     
     /// <summary>
-    /// Returns the value shown in the label, the ceiling of the fractional count.
+    /// Returns the value shown in the label, the fractional count rounded to the nearest whole number.
     /// </summary>
     public int GetTargetRounds()
     {
-    	return Mathf.CeilToInt(targetRounds);
+    	return Mathf.RoundToInt(targetRounds);
     }
 }

@@ -22,15 +22,17 @@ public class JobTests : Play
 	{
 		Start();
 		Tap(470, 630);
-		int lAfterTap = game.mainMenuView.GetTargetRounds();
-		Assert.True(lAfterTap > 6);
+		Assert.Equal(7, game.mainMenuView.GetTargetRounds());
 		Assert.Equal(1, Count("sound: click 1"));
+		Tap(170, 630);
+		Assert.Equal(6, game.mainMenuView.GetTargetRounds());
+		Assert.Equal(2, Count("sound: click 1"));
 		Hold(470, 630, 8.0f);
 		Assert.Equal(99, game.mainMenuView.GetTargetRounds());
-		Assert.Equal(1 + 99 - lAfterTap, Count("sound: click 1"));
+		Assert.Equal(2 + 93, Count("sound: click 1"));
 		Hold(170, 630, 8.0f);
 		Assert.Equal(1, game.mainMenuView.GetTargetRounds());
-		Assert.Equal(1 + 99 - lAfterTap + 98, Count("sound: click 1"));
+		Assert.Equal(2 + 93 + 98, Count("sound: click 1"));
 	}
 
 	[Fact]
@@ -196,9 +198,13 @@ public class JobTests : Play
 		Start(iTutorial: false);
 		ToGame();
 		Animation lButton = game.inGameView.appQuitButton.GetComponent<Animation>();
-		Host.Touch(2, 590, 50);
+		Host.Touch(1, 170, 480);
+		Wait(0.1f);
+		Host.Touch(0, 590, 50);
 		Wait(1.0f);
-		Host.Lift(2);
+		Assert.Single(GameObject.FindGameObjectsWithTag("FingerGlow"));
+		Host.Lift(0);
+		Host.Lift(1);
 		Wait(0.1f);
 		Assert.False(lButton.isPlaying);
 		Assert.Equal(0.0f, lButton["hold"].time);
