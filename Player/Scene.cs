@@ -107,6 +107,14 @@ public static class Scene
 		return lSpawner;
 	}
 
+	private static GameObject Wall(float iX, float iY, Vector3 iScale)
+	{
+		GameObject lWall = Node("Wall", null, Board(iX, iY, 0.3f), iScale);
+		lWall.layer = LayerMask.NameToLayer("Walls");
+		lWall.AddComponent<Collider>();
+		return lWall;
+	}
+
 	private static Gate Gate(string iName, float iY)
 	{
 		GameObject lObject = Node(iName, null, Board(320, iY, 0.5f), new Vector3(2.4f, 1.0f, 0.6f));
@@ -147,12 +155,9 @@ public static class Scene
 		lBoardModel.modelPrefab = Host.MakePrefab(Node("BoardModel", null, Vector3.zero, Vector3.one));
 		Clips(lBoardModel.modelPrefab, "shine", 1.0f);
 		lBoardModel.startAnimation = "shine";
-		foreach (float lX in new float[] { 5, 635 })
-		{
-			GameObject lWall = Node("Wall", null, Board(lX, 480, 0.3f), new Vector3(0.1f, 1.0f, 9.6f));
-			lWall.layer = LayerMask.NameToLayer("Walls");
-			lWall.AddComponent<Collider>();
-		}
+		foreach (float lX in new float[] { 5, 635 }) Wall(lX, 480, new Vector3(0.1f, 1.0f, 9.6f));
+		// the end walls, just behind the gates, follow them as the red gate does
+		foreach (float lY in new float[] { -5, 965 }) Wall(320, lY, new Vector3(6.4f, 1.0f, 0.1f)).AddComponent<ObjectPositionFix>().axis = new Vector3(0, 0, 1);
 
 		Gate lGateRed = Gate("GateRed", 930);
 		lGateRed.gameObject.AddComponent<ObjectPositionFix>().axis = new Vector3(0, 0, 1);

@@ -105,7 +105,8 @@ namespace UnityEngine
 			return oHit.collider != null;
 		}
 
-		// Moves bodies by their velocity, then sends the enter messages of overlaps that start now.
+		// Moves bodies by their velocity, then sends the enter messages of overlaps that start now and
+		// bounces the bodies of a collision.
 		internal static void Step(float iDeltaTime)
 		{
 			foreach (Rigidbody lBody in Host.Live<Rigidbody>()) { lBody.transform.position = lBody.transform.position + lBody.velocity * iDeltaTime; }
@@ -130,9 +131,21 @@ namespace UnityEngine
 					Vector3 lRelative = (lBodyA == null ? Vector3.zero : lBodyA.velocity) - (lBodyB == null ? Vector3.zero : lBodyB.velocity);
 					Host.Send(lA.gameObject, "OnCollisionEnter", new Collision { collider = lB, relativeVelocity = lRelative });
 					Host.Send(lB.gameObject, "OnCollisionEnter", new Collision { collider = lA, relativeVelocity = -lRelative });
+					Bounce(lA.bounds, lB.bounds, lBodyA, lBodyB);
 				}
 			}
 			touching = lTouching;
+		}
+
+		// On the axis where the boxes overlap least, a body meeting a wall has its velocity
+		// reflected, and two bodies (equal masses) exchange their velocities.
+		static void Bounce(Bounds iA, Bounds iB, Rigidbody iBodyA, Rigidbody iBodyB)
+		{
+			Vector3 lOverlap = (iA.size + iB.size) / 2 - new Vector3(Math.Abs(iA.center.x - iB.center.x), Math.Abs(iA.center.y - iB.center.y), Math.Abs(iA.center.z - iB.center.z));
+			Vector3 lAxis = lOverlap.x <= lOverlap.y && lOverlap.x <= lOverlap.z ? new Vector3(1, 0, 0) : lOverlap.y <= lOverlap.z ? new Vector3(0, 1, 0) : new Vector3(0, 0, 1);
+			Vector3 lA = iBodyA == null ? Vector3.zero : Vector3.Scale(iBodyA.velocity, lAxis), lB = iBodyB == null ? Vector3.zero : Vector3.Scale(iBodyB.velocity, lAxis);
+			if (iBodyA != null) iBodyA.velocity = iBodyA.velocity - lA + (iBodyB == null ? -lA : lB);
+			if (iBodyB != null) iBodyB.velocity = iBodyB.velocity - lB + (iBodyA == null ? -lB : lA);
 		}
 	}
 
