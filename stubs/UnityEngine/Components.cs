@@ -141,7 +141,7 @@ namespace UnityEngine
 		// reflected, and two bodies (equal masses) exchange their velocities.
 		static void Bounce(Bounds iA, Bounds iB, Rigidbody iBodyA, Rigidbody iBodyB)
 		{
-			Vector3 lOverlap = (iA.size + iB.size) / 2 - new Vector3(Math.Abs(iA.center.x - iB.center.x), Math.Abs(iA.center.y - iB.center.y), Math.Abs(iA.center.z - iB.center.z));
+			Vector3 lOverlap = iA.Overlap(iB);
 			Vector3 lAxis = lOverlap.x <= lOverlap.y && lOverlap.x <= lOverlap.z ? new Vector3(1, 0, 0) : lOverlap.y <= lOverlap.z ? new Vector3(0, 1, 0) : new Vector3(0, 0, 1);
 			Vector3 lA = iBodyA == null ? Vector3.zero : Vector3.Scale(iBodyA.velocity, lAxis), lB = iBodyB == null ? Vector3.zero : Vector3.Scale(iBodyB.velocity, lAxis);
 			if (iBodyA != null) iBodyA.velocity = iBodyA.velocity - lA + (iBodyB == null ? -lA : lB);

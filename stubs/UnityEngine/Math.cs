@@ -108,10 +108,13 @@ namespace UnityEngine
 
 		public bool IntersectRay(Ray iRay) { return Distance(iRay) >= 0; }
 
-		internal bool Overlaps(Bounds iOther)
+		internal bool Overlaps(Bounds iOther) { Vector3 lDepth = Overlap(iOther); return lDepth.x > 0 && lDepth.y > 0 && lDepth.z > 0; }
+
+		// How deep the two boxes overlap on each axis; negative where they are apart.
+		internal Vector3 Overlap(Bounds iOther)
 		{
 			Vector3 lGap = center - iOther.center, lReach = (size + iOther.size) / 2;
-			return Math.Abs(lGap.x) < lReach.x && Math.Abs(lGap.y) < lReach.y && Math.Abs(lGap.z) < lReach.z;
+			return lReach - new Vector3(Math.Abs(lGap.x), Math.Abs(lGap.y), Math.Abs(lGap.z));
 		}
 
 		// Slab test: distance along the ray to the box, or -1 when it misses.
