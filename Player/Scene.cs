@@ -155,7 +155,8 @@ public static class Scene
 		lBoardModel.modelPrefab = Host.MakePrefab(Node("BoardModel", null, Vector3.zero, Vector3.one));
 		Clips(lBoardModel.modelPrefab, "shine", 1.0f);
 		lBoardModel.startAnimation = "shine";
-		foreach (float lX in new float[] { 5, 635 }) Wall(lX, 480, new Vector3(0.1f, 1.0f, 9.6f));
+		// the side walls run past the end walls, which the least multiplier (0.85) moves out to about z 5.7
+		foreach (float lX in new float[] { 5, 635 }) Wall(lX, 480, new Vector3(0.1f, 1.0f, 12.0f));
 		// the end walls, just behind the gates, follow them as the red gate does
 		foreach (float lY in new float[] { -5, 965 }) Wall(320, lY, new Vector3(6.4f, 1.0f, 0.1f)).AddComponent<ObjectPositionFix>().axis = new Vector3(0, 0, 1);
 
