@@ -211,7 +211,7 @@ public static class Scene
 		lMenu.roundsLabel = Label(lRoot, 270, 670, 370, 590, lSkin);
 		lMenu.background = Quad("Background", lRoot, new Vector3(0, 0, 1), new Vector3(6.4f, 9.6f, 0.1f));
 		lMenu.background.gameObject.AddComponent<ObjectScaleFix>().axis = new Vector3(1, 0, 0);
-		lMenu.backgroundOpacityDummy = Node("BackgroundOpacity", lRoot, new Vector3(-1, 0, 0), Vector3.one).transform;
+		lMenu.backgroundOpacityDummy = Node("BackgroundOpacity", lRoot, new Vector3(1, 0, 0), Vector3.one).transform;
 		InstantiateMecanimModel lLogo = Node("Logo", lRoot, Gui(320, 820), Vector3.one).AddComponent<InstantiateMecanimModel>();
 		lLogo.modelPrefab = Host.MakePrefab(Node("LogoModel", null, Vector3.zero, Vector3.one));
 		lLogo.modelPrefab.AddComponent<Animator>();

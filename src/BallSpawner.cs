@@ -102,8 +102,11 @@ public class BallSpawner : MonoBehaviour
 	int NumBalls()
 	{
 		int numBalls = 0;
+		var countedTags = new System.Collections.Generic.HashSet<string>();
 		foreach (var info in ballInfo)
 		{
+			// A tag that several types share is counted once.
+			if (!countedTags.Add(info.prefab.tag)) { continue; }
 			foreach (var go in GameObject.FindGameObjectsWithTag(info.prefab.tag)) {
 				// Children are skipped, so balls attached under another object are not counted.
 				if (go.transform.parent == null) { numBalls++; }
@@ -123,6 +126,7 @@ public class BallSpawner : MonoBehaviour
 				foreach (var go in GameObject.FindGameObjectsWithTag(info.prefab.tag)) {
 					if (go.transform.parent == null) { numBalls++; }
 				}
+				break;
 			}
 		}
 		

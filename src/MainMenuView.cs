@@ -66,9 +66,8 @@ public class MainMenuView : BaseView
 	    
         playButtonFlash.material.mainTextureOffset = new Vector2(playButtonFlashNode.localPosition.x, 0.0f);
         
-        // Alpha follows the negated x of an animated dummy, while ShowView uses the unnegated
-        // value.
-        SharedFunctions.SetAlpha(background, -backgroundOpacityDummy.localPosition.x);
+        // Alpha follows the x of an animated dummy, as in ShowView.
+        SharedFunctions.SetAlpha(background, backgroundOpacityDummy.localPosition.x);
         moreButton.gameObject.SetActive(adWrapper.IsMoreAppLoaded());
         
         if (Input.GetKeyDown(KeyCode.Escape))
