@@ -211,27 +211,27 @@ public class BallSpawner : MonoBehaviour
 	{
 		if (ballSpawnPoint.Length == 0) { return null; }
 		
-		float[] iSpawnPointChance = new float[ballSpawnPoint.Length];
+		float[] spawnPointChance = new float[ballSpawnPoint.Length];
 		
 		for (int i = 0; i < ballSpawnPoint.Length; ++i)
 		{
 			// Distance raised to the fourth power strongly favours distant points; at distances 1
 			// and 2 the weights are 1 and 16.
-			iSpawnPointChance[i] = Mathf.Pow(GetMinimumDistanceToSpawnPoint(ballSpawnPoint[i].position), 4);
+			spawnPointChance[i] = Mathf.Pow(GetMinimumDistanceToSpawnPoint(ballSpawnPoint[i].position), 4);
 		}
 		
 		float newSum = 0;
-		foreach (var chance in iSpawnPointChance)
+		foreach (var chance in spawnPointChance)
 		{
 			newSum += chance;
 		}
 		
-		for (int i = 0; i < iSpawnPointChance.Length; ++i)
+		for (int i = 0; i < spawnPointChance.Length; ++i)
 		{
-			iSpawnPointChance[i] /= newSum;
+			spawnPointChance[i] /= newSum;
 		}
 		
-		return iSpawnPointChance;
+		return spawnPointChance;
 	}
 	
 	Transform GetSpawnPoint()

@@ -9,14 +9,14 @@ public class CameraAspectFix : MonoBehaviour {
 	public float maxMultiplier = 1.15f;
 	
 	void Start(){
-		float aspectDif = SharedFunctions.GetAspectMultiplier(screenResolutionX, screenResolutionY, minMultiplier, maxMultiplier);
+		float multiplier = SharedFunctions.GetAspectMultiplier(screenResolutionX, screenResolutionY, minMultiplier, maxMultiplier);
 		
 		// Orthographic size is divided by the multiplier and field of view is multiplied by it.
 		// For example, 1.1 turns size 5 into about 4.55 and FOV 60 into 66.
 		if (GetComponent<Camera>().orthographic){			
-			GetComponent<Camera>().orthographicSize *= (1.0f / aspectDif);
+			GetComponent<Camera>().orthographicSize *= (1.0f / multiplier);
 		}else{			
-			GetComponent<Camera>().fieldOfView *= aspectDif;
+			GetComponent<Camera>().fieldOfView *= multiplier;
 		}
 		
 	}	

@@ -72,10 +72,9 @@ public class Gate : MonoBehaviour
 		scoreGlow.gameObject.SetActive(iValue);
 		scorePad.gameObject.SetActive(iValue);
 
-		// The loop variable shadows the score field inside this loop only.
-		foreach (Renderer score in scoreBoard)
+		foreach (Renderer digit in scoreBoard)
 		{
-			score.gameObject.SetActive(iValue);
+			digit.gameObject.SetActive(iValue);
 		}
 	}
 }
