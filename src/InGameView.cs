@@ -23,7 +23,7 @@ public class InGameView : BaseView {
 		
 		// One glow per finger slot; ProcessFingerTouch indexes this array by fingersData index, so
 		// fingersData must not exceed five entries.
-		fingerGlow = new GameObject[5];
+		fingerGlow = new GameObject[FingerManager.kMaxFingers];
 		for (int i=0; i<fingerGlow.Length; ++i)
 		{
 			fingerGlow[i] = GameObject.Instantiate(fingerGlowPrefab) as GameObject;
