@@ -62,7 +62,7 @@ public class FingerManager : MonoBehaviour {
 					
 					lastTouchTime = 0;
 					
-					Ray touchRay = mainCamera.ScreenPointToRay((Vector3)InputTouchWrapper.GetPosition(i));
+					Ray touchRay = mainCamera.ScreenPointToRay(InputTouchWrapper.GetPosition(i));
 					RaycastHit hitInfo;
 					
 					if (Physics.Raycast(touchRay, out hitInfo)) {

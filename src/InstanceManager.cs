@@ -89,13 +89,11 @@ public class InstanceManager {
 		
 		// The group ID is its list index, which PutInstance relies on; groups are never removed.
 		groups.Add(new InstanceGroup(iPrefab, groups.Count));
-		InstanceGroup inst = (groups[groups.Count - 1] as InstanceGroup);
-		return inst.GetInstance();
+		return (groups[groups.Count - 1] as InstanceGroup).GetInstance();
 	}
 	
 	public void PutInstance(InstanceData iData) {
-		InstanceGroup grp = (groups[iData.id] as InstanceGroup);
-		grp.PutInstance(iData);
+		(groups[iData.id] as InstanceGroup).PutInstance(iData);
 	}
 	
 	/// <summary>

@@ -68,8 +68,6 @@ public class WinnerView : BaseView
     }
     public void Update()
 	{
-		Ray ray = guiCamera.ScreenPointToRay(Input.mousePosition);
-		
         // The end-of-round screen follows once the idle clip has played through once.
         if (winnerMenu.GetComponent<Animation>()["idle"].normalizedTime >= 1.0f)
         {
